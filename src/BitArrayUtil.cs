@@ -14,8 +14,7 @@ public static class BitArrayUtil
         int bytePosition = thePosition / 8;
         int bitPosition = thePosition % 8; 
 
-        // An index equal to the length passes this check but still fails on the array access.
-        if(bytePosition <= theByteArrey.Length)
+        if(bytePosition < theByteArrey.Length)
         {
             if (theValue)
             {
@@ -37,7 +36,7 @@ public static class BitArrayUtil
         int bytePosition = thePosition / 8;
         int bitPosition = thePosition % 8;
 
-        if(bytePosition <= theByteArrey.Length)
+        if(bytePosition < theByteArrey.Length)
         {
             theValue = 0 < (theByteArrey[bytePosition] & theBitTableP[bitPosition]);
         }
