@@ -225,7 +225,7 @@ public class GameHost
             }
             theScreen.AppendLine();
         }
-        theScreen.AppendLine("  01234567   queue " + TileAt(itsQueue.position));
+        theScreen.AppendLine("  01234567   queue " + Queue());
         theScreen.AppendLine("score " + Display("ScoreDisplay") + "   tiles left " + Display("TileRemainDisplay"));
         theScreen.Append("records");
         for (int i = 0; i < 5; i++)
@@ -235,7 +235,7 @@ public class GameHost
         theScreen.AppendLine();
         theScreen.AppendLine("message " + (0 <= Message() ? Message().ToString() : "none"));
         theScreen.Append("Start " + OnOff(itsRightPanel, "StartButton") + "   Help " + OnOff(itsLeftPanel, "HelpButton") + "   Quit " + OnOff(itsLeftPanel, "QuitButton"));
-        theScreen.AppendLine("   volume " + itsVolume.Find("AudioVolumeDisplay").GetComponent<Text>().text);
+        theScreen.AppendLine("   volume " + Volume());
         if (0 < HelpPage())
         {
             theScreen.AppendLine("help page " + HelpPage());
