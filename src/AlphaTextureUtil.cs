@@ -49,6 +49,7 @@ public class AlphaTextureUtil
         }
         else
         {
+            Object.Destroy(newTexture);
             newTexture = null;
         }
 

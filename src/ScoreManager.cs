@@ -90,7 +90,10 @@ public class ScoreManager : MonoBehaviour
                 }
                 else
                 {
+                    itsRecord[i + 1] = itsScore;
+                    itsRecordDisplay[i + 1].SetValue(itsScore);
                     itsResultRank = i;
+                    dataUpdated = true;
                     break;
                 }
             }

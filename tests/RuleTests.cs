@@ -33,7 +33,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void ScoreManagerRanksBelowTheFifthEqualToTheFifthAndANewBest()
+    public void ScoreManagerRanksBelowTheFifthEqualToTheFifthANewBestAndATie()
     {
         string theFolder = GameTests.NewDataFolder();
         string theFile = Path.Combine(theFolder, "records.dat");
@@ -44,8 +44,9 @@ public class RuleTests
 
         // A loop of 5 gives 2, below the fifth: nothing changes. A loop of 6 gives 4, equal to the
         // fifth: ranked fifth, nothing written. Two loops of 16 give 2 * 49, a new best: the others
-        // move down and the fifth drops out.
-        foreach ((int theCount, int theLength, int[] theRecords) in new[] { (1, 5, new[] { 36, 25, 16, 9, 4 }), (1, 6, new[] { 36, 25, 16, 9, 4 }), (2, 16, new[] { 98, 36, 25, 16, 9 }) })
+        // move down and the fifth drops out. A loop of 12 gives 25, equal to the third: it goes in
+        // below that record and the fifth drops out.
+        foreach ((int theCount, int theLength, int[] theRecords) in new[] { (1, 5, new[] { 36, 25, 16, 9, 4 }), (1, 6, new[] { 36, 25, 16, 9, 4 }), (2, 16, new[] { 98, 36, 25, 16, 9 }), (1, 12, new[] { 98, 36, 25, 25, 16 }) })
         {
             theScore.GameStart();
             theScore.GameLoop(theCount, theLength);
