@@ -9,20 +9,20 @@ public static class BitArrayUtil
     private static readonly byte[] theBitTableP = new byte[] { 1, 2, 4, 8, 16, 32, 64, 128 };
     private static readonly byte[] theBitTableN = new byte[] { 254, 253, 251, 247, 239, 223, 191, 127 };
 
-    public static void SetBit(byte[] theByteArrey, int thePosition, bool theValue)
+    public static void SetBit(byte[] theByteArray, int thePosition, bool theValue)
     {
         int bytePosition = thePosition / 8;
         int bitPosition = thePosition % 8; 
 
-        if(bytePosition < theByteArrey.Length)
+        if(bytePosition < theByteArray.Length)
         {
             if (theValue)
             {
-                theByteArrey[bytePosition] = (byte)(theByteArrey[bytePosition] | theBitTableP[bitPosition]);
+                theByteArray[bytePosition] = (byte)(theByteArray[bytePosition] | theBitTableP[bitPosition]);
             }
             else
             {
-                theByteArrey[bytePosition] = (byte)(theByteArrey[bytePosition] & theBitTableN[bitPosition]);
+                theByteArray[bytePosition] = (byte)(theByteArray[bytePosition] & theBitTableN[bitPosition]);
             }
         }
         else
@@ -30,15 +30,15 @@ public static class BitArrayUtil
             throw new IndexOutOfRangeException("Set position out of range.");
         }
     }
-    public static bool GetBit(byte[] theByteArrey, int thePosition)
+    public static bool GetBit(byte[] theByteArray, int thePosition)
     {
         bool theValue = false;
         int bytePosition = thePosition / 8;
         int bitPosition = thePosition % 8;
 
-        if(bytePosition < theByteArrey.Length)
+        if(bytePosition < theByteArray.Length)
         {
-            theValue = 0 < (theByteArrey[bytePosition] & theBitTableP[bitPosition]);
+            theValue = 0 < (theByteArray[bytePosition] & theBitTableP[bitPosition]);
         }
         else
         {
@@ -48,7 +48,7 @@ public static class BitArrayUtil
         return theValue;
     }
 
-    public static void SetInt(byte[] theByteArrey, int thePosition, int theLength, int theValue)
+    public static void SetInt(byte[] theByteArray, int thePosition, int theLength, int theValue)
     {
         // Big-endian: the low bit of the value goes to the last position of the field.
         int bitPosition = thePosition + theLength - 1;
@@ -58,12 +58,12 @@ public static class BitArrayUtil
         {
             // Negative values or bits beyond the field length are dropped, so 16-bit fields hold 0
             // to 65535.
-            SetBit(theByteArrey, bitPosition - i, (0 < v % 2));
+            SetBit(theByteArray, bitPosition - i, (0 < v % 2));
             v /= 2;
         }
     }
 
-    public static int GetInt(byte[] theByteArrey, int thePosition, int theLength)
+    public static int GetInt(byte[] theByteArray, int thePosition, int theLength)
     {
         int rt = 0;
 
@@ -71,7 +71,7 @@ public static class BitArrayUtil
         {
             // Reads most significant bit first, which mirrors SetInt.
             rt *= 2;
-            if (GetBit(theByteArrey, thePosition + i))
+            if (GetBit(theByteArray, thePosition + i))
             {
                 rt++;
             }

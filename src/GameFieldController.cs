@@ -287,7 +287,7 @@ public class GameFieldController:MonoBehaviour{
 			int[]			theLoopCellCopy=new int[3];
 			int				theLocalSearchCount=0;
 			int				theLocalLoopCount=0;
-			bool			bWetherLoop=false;
+			bool			bWhetherLoop=false;
 			for(i=0;i<4;i++){
 				// The direction the walk came from is skipped so the path does not step straight
 				// back.
@@ -299,7 +299,7 @@ public class GameFieldController:MonoBehaviour{
 							if(itsClusterTable[theNeighborCell]==theEachCluster){
 								theOtherSideTable[i]=LoopClusterSub(theNeighborCell,i,theLoopCluster);
 								if(theOtherSideTable[i]==null){
-									bWetherLoop=true;
+									bWhetherLoop=true;
 									theLocalLoopCount++;
 								}else{
 									theLoopDirCopy[theLocalSearchCount]=i;
@@ -307,14 +307,14 @@ public class GameFieldController:MonoBehaviour{
 									theLocalSearchCount++;
 								}
 							}else	if(itsClusterTable[theNeighborCell]==theLoopCluster){
-								bWetherLoop=true;
+								bWhetherLoop=true;
 								theLocalLoopCount++;
 							}
 						}
 					}
 				}
 			}
-			if(bWetherLoop){
+			if(bWhetherLoop){
 				itsClusterTable[theNextCell]=theLoopCluster;
 				// Every extra closing branch at this cell counts as another loop.
 				itsLoopCount+=(theLocalLoopCount-1);

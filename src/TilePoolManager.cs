@@ -28,7 +28,7 @@ public class TilePoolManager : MonoBehaviour
         itsBasePosition = itsBaseTile.transform.position;
          
         itsTile[0] = itsBaseTile.GetComponent<GameTileController>();
-        itsTile[0].SetupStatics(TileReturnd);
+        itsTile[0].SetupStatics(TileReturned);
         itsTile[0].SetId(0);
         itsTile[0].SetType(10);
         itsTileCount = 1;
@@ -72,7 +72,7 @@ public class TilePoolManager : MonoBehaviour
         return theTile;
     }
 
-    private void TileReturnd(int theTileId)
+    private void TileReturned(int theTileId)
     {
         itsBusyFlag[theTileId] = false;
     }

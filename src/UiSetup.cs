@@ -19,7 +19,7 @@ public class UiSetup : MonoBehaviour
         Sprite[] theButtonSprites = GameSpriteProvider.GetButtonTable();
         // One digit table is shared by the score display, the five record displays and the
         // remaining-tile display.
-        Sprite[] theDigirSprites = GameSpriteProvider.GetDigitTable();
+        Sprite[] theDigitSprites = GameSpriteProvider.GetDigitTable();
         Sprite[] theLabelSprites = GameSpriteProvider.GetLabelTable();
 
         itsLeftPanel.Find("VersionText").GetComponent<Text>().text = "ver. " + Application.version;
@@ -42,14 +42,14 @@ public class UiSetup : MonoBehaviour
         UiSpriteUtil.SetupButtonS(itsRightPanel.Find("StartButton"), theButtonSprites, 8);
 
         itsRightPanel.Find("ScoreLabel").GetComponent<Image>().sprite = theLabelSprites[0];
-        itsRightPanel.Find("ScoreDisplay").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
+        itsRightPanel.Find("ScoreDisplay").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
         itsRightPanel.Find("RecordLabel").GetComponent<Image>().sprite = theLabelSprites[1];
-        itsRightPanel.Find("RecordDisplay0").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
-        itsRightPanel.Find("RecordDisplay1").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
-        itsRightPanel.Find("RecordDisplay2").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
-        itsRightPanel.Find("RecordDisplay3").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
-        itsRightPanel.Find("RecordDisplay4").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
-        itsRightPanel.Find("TileRemainDisplay").GetComponent<NumberDisplay>().SetDigitSprites(theDigirSprites);
+        itsRightPanel.Find("RecordDisplay0").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
+        itsRightPanel.Find("RecordDisplay1").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
+        itsRightPanel.Find("RecordDisplay2").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
+        itsRightPanel.Find("RecordDisplay3").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
+        itsRightPanel.Find("RecordDisplay4").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
+        itsRightPanel.Find("TileRemainDisplay").GetComponent<NumberDisplay>().SetDigitSprites(theDigitSprites);
 
         // Runs once at startup and then removes itself.
         Destroy(this);
