@@ -280,7 +280,7 @@ public class GameFieldController:MonoBehaviour{
 			HashSet<int>	theOtherSide=null;
 			int				theTileKind=itsFieldTile[theNextCell];
 			int				theEachCluster=itsClusterTable[theNextCell];
-			int				i,j,k;
+			int				i,j;
 			int				theNeighborCell,theNeighborTile;
 			HashSet<int>[]	theOtherSideTable=new HashSet<int>[4];
 			int[]			theLoopDirCopy=new int[3];
