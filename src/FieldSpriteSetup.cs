@@ -17,7 +17,7 @@ public class FieldSpriteSetup : MonoBehaviour
 
         theRenderer = theTransform.Find("QueueFrame").GetComponent<SpriteRenderer>();
         theRenderer.sprite = theSprite;
-        theRenderer.size = new Vector3(1.125f, 1.125f);
+        theRenderer.size = new Vector2(1.125f, 1.125f);
 
         // Only initial sprite assignment is needed, so the component removes itself.
         Destroy(this);

@@ -78,7 +78,7 @@ public class ScoreManager : MonoBehaviour
                     if (0 < itsRecord[i])
                     {
                         itsRecord[i + 1] = itsRecord[i];
-                        itsRecordDisplay[i + 1].SetValue(itsRecord[(i + 1)]);
+                        itsRecordDisplay[i + 1].SetValue(itsRecord[i + 1]);
                     }
                     if (i == 0)
                     {
